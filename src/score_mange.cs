@@ -27,7 +27,7 @@ public class score_mange : MonoBehaviour
        
         lastscoreText.text = "lastscore:" + lastscore.ToString();
         // cc is copied once at start and not refreshed as coins are collected.
-        coin.text = "coins" + cc.ToString();
+        coin.text = "coins: " + cc.ToString();
     }
 
     // Update is called once per frame
