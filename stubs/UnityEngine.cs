@@ -185,7 +185,7 @@ public static class Random
 {
     static System.Random rng = new System.Random();
     public static int Range(int min, int max) => rng.Next(min, max);
-    public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+    public static float Range(float min, float max) => min + (float)(rng.Next(int.MaxValue) / (int.MaxValue - 1.0)) * (max - min);
 }
 
 public static class Debug
