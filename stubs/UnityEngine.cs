@@ -265,8 +265,14 @@ public static class Engine
 
     internal static void Wake(GameObject g)
     {
+        Message(g, "Awake");
+        Message(g, "OnEnable");
+    }
+
+    static void Message(GameObject g, string message, params object[] args)
+    {
         foreach (var b in g.components.OfType<MonoBehaviour>().ToList())
-            if (!g.destroyed) { b.Send("Awake"); b.Send("OnEnable"); }
+            if (!g.destroyed) b.Send(message, args);
     }
 
     static void Load(int index)
@@ -294,16 +300,10 @@ public static class Engine
                 if (Math.Abs(d.x) * 2 < a.size.x + b.size.x && Math.Abs(d.y) * 2 < a.size.y + b.size.y
                     && seen.Add((a, b)) && !touching.Contains((a, b)))
                 {
-                    Enter(a, b);
-                    Enter(b, a);
+                    Message(a.gameObject, "OnTriggerEnter2D", b);
+                    Message(b.gameObject, "OnTriggerEnter2D", a);
                 }
             }
         touching = seen;
-    }
-
-    static void Enter(Collider2D self, Collider2D other)
-    {
-        foreach (var b in self.gameObject.components.OfType<MonoBehaviour>().ToList())
-            b.Send("OnTriggerEnter2D", other);
     }
 }
