@@ -44,7 +44,7 @@ public class p_move : MonoBehaviour
         
         if (Input.GetKey(KeyCode.RightArrow))
         {
-            skidAudio.Play();
+            if (!skidAudio.isPlaying) skidAudio.Play();
             transform.position += new Vector3(speed * Time.deltaTime,0,0);
             // Lerp factor rotationspeed * deltaTime tilts the car toward -47 degrees gradually; at
             // 5 and 60 fps about 8% per frame.
@@ -54,7 +54,7 @@ public class p_move : MonoBehaviour
         }
         if (Input.GetKey(KeyCode.LeftArrow))
         {
-            skidAudio.Play();
+            if (!skidAudio.isPlaying) skidAudio.Play();
             transform.position -= new Vector3(speed * Time.deltaTime, 0, 0);
             transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(0, 0, 47), rotationspeed * Time.deltaTime);
 

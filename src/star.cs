@@ -9,12 +9,16 @@ public class star : MonoBehaviour
     /// </summary>
     public float speed ;
     [SerializeField] private AudioSource btnaudio;
+    static star kept;
 
 
     // Start is called before the first frame update
     void Start()
     {
-        // Kept alive so car_spawner in the game scene can read speed.
+        // Kept alive so car_spawner in the game scene can read speed; the one kept from an earlier
+        // menu visit goes, so only the star that this menu's buttons set is found.
+        if (kept != null) Destroy(kept.gameObject);
+        kept = this;
         DontDestroyOnLoad(gameObject);
     }
 

@@ -183,6 +183,7 @@ public class GameTests
         Assert.Equal("lastscore:1", Label("lastscore"));
         Do("click controller Restart", "wait 0.02", "click star Easy", "wait 0.05");
         Assert.Equal(1.2f, Spawn());
+        Assert.Single(Engine.live, g => g.GetComponent<star>() != null);
     }
 
     [Fact]
