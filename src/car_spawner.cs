@@ -12,7 +12,7 @@ public class car_spawner : MonoBehaviour
         StartCoroutine(spawncar());
         // Spawn interval comes from the menu's star object kept via DontDestroyOnLoad; without it
         // FindObjectOfType returns null and Start throws.
-        spp = FindObjectOfType<star>().GetComponent<star>().speed;
+        spp = FindObjectOfType<star>().speed;
     }
 
     // Update is called once per frame
