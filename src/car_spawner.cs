@@ -23,8 +23,7 @@ public class car_spawner : MonoBehaviour
     void cars()
     {
         int rand = Random.Range(0, car.Length);
-        // Horizontal spawn range matches the road width; upper bound 2.17 is exclusive for floats'
-        // inclusive Random.Range only in name.
+        // Horizontal spawn range matches the road width; the float Random.Range includes 2.17.
         float point = Random.Range(-2.13f,2.17f);
         // Rotated 90 degrees on z so car sprites face down the road.
         Instantiate(car[rand],new Vector3 (point,transform.position.y,transform.position.z),Quaternion.Euler (0,0,90));
